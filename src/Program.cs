@@ -112,7 +112,7 @@ namespace GameStateApprobator
             // TypeGetter calls InputInteger back when a sought type has several matches in the
             // assembly; the line the user types is handed back raw, as a string, so any parsing
             // and range checking is left to the getter.
-            TypeGetter getter = new TypeGetter(InputInteger);
+            TypeGetter getter = new TypeGetter(InputInteger, ContainsDefaultConstructor);
 
             getter.AddType(typeof(IStateCalculator));
             getter.AddType(typeof(StateLoader));

@@ -1,0 +1,7 @@
+namespace ProbAstimator.Drawers
+{
+    public interface IDrawer
+    {
+        void Draw(WorldState state, int iteration);
+    }
+}

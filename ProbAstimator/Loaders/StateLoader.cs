@@ -1,0 +1,7 @@
+namespace ProbAstimator.Loaders
+{
+    public abstract class StateLoader
+    {
+        public abstract WorldState LoadStartState();
+    }
+}
