@@ -11,7 +11,9 @@ namespace GameStateApprobator.Tests
         {
             string file = Path.GetTempFileName();
             File.WriteAllText(file, text);
-            return new FileLoader { FileName = file }.LoadStartState();
+            WorldState state = new FileLoader { FileName = file }.LoadStartState();
+            File.Delete(file);
+            return state;
         }
 
         [Theory]

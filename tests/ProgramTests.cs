@@ -46,6 +46,7 @@ namespace GameStateApprobator.Tests
             finally
             {
                 Environment.CurrentDirectory = oldFolder;
+                Directory.Delete(folder, true);
             }
             return output.ToString();
         }
