@@ -41,7 +41,7 @@ namespace GameStateApprobator.Tests
             Environment.CurrentDirectory = folder;
             try
             {
-                program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+                ProgramMethod<Action<string[]>>("Main")(new string[0]);
             }
             finally
             {
